@@ -28,6 +28,7 @@ namespace Faltungskodierer
         private Random rand;
         private int[] errorList;
         private bool term, bundel;
+        private Thread thread;
 
         private App a;
 
@@ -121,6 +122,9 @@ namespace Faltungskodierer
         //Start der Berechnung bei Click auf die Schaltfläche
         private void btRun_Click(object sender, RoutedEventArgs e)
         {
+            // The worker shares the lists and counts below, so a run still going is left alone.
+            if (thread != null && thread.IsAlive)
+                return;
             // A second run resets the previous trellis, decoder, bits and success counts so
             // results do not add up across runs.
             if (trellis != null)
@@ -151,7 +155,7 @@ namespace Faltungskodierer
             // below must not read WPF controls.
             term = cbTerm.IsChecked.Value;
             bundel = cbBundel.IsChecked.Value;
-            Thread thread = new Thread(calculate);
+            thread = new Thread(calculate);
             thread.Start();
         }
 
