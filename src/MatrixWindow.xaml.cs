@@ -159,11 +159,11 @@ namespace Faltungskodierer
             foreach (Object o in caMatrix.Children)
             {
                 TextBox tb = (TextBox)o;
-                int col = Convert.ToInt16(tbColumn.Text);
-                int r = Convert.ToInt16(tbRow.Text);
-                // Convert.ToInt16 throws on an empty cell, so every cell must hold 0 or 1 before
-                // saving.
-                generatorMatrix[row % r, column % col] = Convert.ToInt16(tb.Text);
+                // The cells always match the matrix's own size, even while a size box is empty.
+                int col = generatorMatrix.GetLength(1);
+                int r = generatorMatrix.GetLength(0);
+                // A cleared cell counts as 0, like the cells of a newly sized matrix.
+                generatorMatrix[row % r, column % col] = tb.Text.Equals("") ? 0 : Convert.ToInt16(tb.Text);
                 if (column % col == col - 1)
                     row++;
                 column++;
