@@ -42,8 +42,9 @@ namespace Faltungskodierer
 
         public void initializeViterbiEdges()
         {
-            // The phases split the steps: transient covers steps 0 to column-1, full covers up to
-            // steps minus the tail, and termination covers the last column-1 steps.
+            // The phases split the steps: transient covers steps 0 to column-1 (fewer for a
+            // shorter message), full covers up to steps minus the tail, and termination covers
+            // the last column-1 steps.
             transientOscillation();
             fullTrellisSteps();
             if (termination) terminationOscillation();
@@ -66,7 +67,9 @@ namespace Faltungskodierer
             }
             matchState.Add(startState, null);
 
-               for (int i = 0; i < column - 1; i++)
+               // Stops early when the message is shorter than the encoder memory; a termination
+               // tail builds its own steps.
+               for (int i = 0; i < column - 1 && i < steps - (termination ? column - 1 : 0); i++)
                {
                    Hashtable prevHashtable = (Hashtable)this[i];
                    Hashtable lastHashtable = (Hashtable)this[i + 1];

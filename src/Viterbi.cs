@@ -201,7 +201,9 @@ namespace Faltungskodierer
                     return (Node)lastStep[node_id];
                     
                 }
-                if (best == null)
+                // An unreachable first node, as after a message shorter than the encoder memory,
+                // is replaced by the next one.
+                if (best == null || (best.getPrevEdge_A() == null && best.getPrevEdge_B() == null))
                     best = (Node)lastStep[o];
                 else
                 {
