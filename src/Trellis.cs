@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
 
