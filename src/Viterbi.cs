@@ -32,16 +32,6 @@ namespace Faltungskodierer
         }
         public void execute()
         {
-            // This string is built but never read afterwards.
-            String test = "";
-
-
-            // The loop runs once per matrix row, that is, once per output bit of a step.
-            for (int i = 0; i < a.encoder.generatorMatrix.GetLength(0); i++)
-            {
-                test += "0";
-            }
-
             //Für alle Steps
             for (int i = 0; i <= trellis.getStepsCount(); i++)
             {
