@@ -24,7 +24,6 @@ namespace Faltungskodierer
             // 80 matches the column spacing in Clk plus a 40 margin, e.g. 5 steps give a 440-wide
             // canvas so the scroll viewer can reach the last column.
             caTrellis.Width = trellis.Count * 80 + 40;
-            Hashtable nodes = (Hashtable)trellis[0];
             // 27 matches the row spacing in Clk; node y values start at 60, so the 40 added here
             // is the margin below the table rows.
             caTrellis.Height = (app.encoder.stateTable.GetLength(0) * 27 + 40);
