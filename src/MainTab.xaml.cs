@@ -92,9 +92,8 @@ namespace Faltungskodierer
 
         private void btnShowTrellis_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            App currentApp = (App)System.Windows.Application.Current;
-            currentApp.trellis = trellis;
-            currentApp.viterbi = viterbi;
+            a.trellis = trellis;
+            a.viterbi = viterbi;
             TrellisWindow tw = new TrellisWindow();
             tw.Show();
         }
