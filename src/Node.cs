@@ -57,12 +57,12 @@ namespace Faltungskodierer
         {
             return prevEdge_B;
         }
-        //Flachkopie auf The variable prevEdge_A
+        //Flachkopie auf die Variable prevEdge_A
         public void setPrevEdge_A(Edge A)
         {
             prevEdge_A = A;
         }
-         //Flachkopie auf The variable prevEdge_B
+         //Flachkopie auf die Variable prevEdge_B
         public void setPrevEdge_B(Edge B)
         {
             prevEdge_B = B;
